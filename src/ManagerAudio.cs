@@ -26,6 +26,8 @@ public class ManagerAudio : MonoBehaviour
     //Music
     public AudioMixerGroup musicMixer;
     public AudioClip[] musicMenuClip;
+    // Index of each clip in musicMenuClip; 0 is the menu music that Awake and MusicReset play.
+    public enum ClipsMusicMenu { MainSoundtrackMenu, IntroInstrumentMusic, StrangeBell, MainGrassland, EleganceMisterious, EndGame, Suspense, InstrumentalMystery, InstrumentalIndustrial, InstrumentalIndu_Quiet };
 
     //InterfaceSounds
     public AudioMixerGroup interfaceMixer;
