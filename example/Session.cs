@@ -11,6 +11,8 @@ public static partial class Session
     public static void Run()
     {
         Title();
+        Shop();
+        Collection();
     }
 
     /// <summary>The title with what the save file restored, then Play.</summary>
