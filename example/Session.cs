@@ -11,6 +11,10 @@ public static partial class Session
     public static void Run()
     {
         Title();
+        WorldsScreen();
+        Map();
+        Options();
+        Exit();
     }
 
     /// <summary>The title with what the save file restored, then Play.</summary>
