@@ -11,8 +11,12 @@ public static partial class Session
     public static void Run()
     {
         Title();
+        WorldsScreen();
+        Map();
         Shop();
         Collection();
+        Options();
+        Exit();
     }
 
     /// <summary>The title with what the save file restored, then Play.</summary>

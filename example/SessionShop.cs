@@ -86,11 +86,6 @@ public static partial class Session
         Transform image = slot.transform.GetChild(1);
         Console.WriteLine((over ? "Animal 3 dropped on slot 1" : "Animal 3 is locked: its image stays") + "; slot 1 shows "
             + (image.gameObject.activeSelf ? image.GetComponent<Image>().sprite.name : "its placeholder") + ". Slots: " + Slots());
-
-        // The back button saves the choice as it leaves for the worlds screen.
-        ManagerScenes.managerScenes.ChargeScene("WorldsScene");
-        EngineHost.Frames(2);
-        Console.WriteLine("Back -> " + SceneManager.GetActiveScene().name);
     }
 
     // What a shop button shows: owned, locked, or for sale at its price.

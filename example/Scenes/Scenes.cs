@@ -9,6 +9,7 @@ public static class Scenes
     {
         Assets.Make();
         StartScenes.Register();
+        WorldScenes.Register();
         ShopScenes.Register();
     }
 }
