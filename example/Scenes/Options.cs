@@ -67,6 +67,30 @@ public class Options
         return o;
     }
 
+    /// <summary>The shop, collection and options buttons of a menu screen, and the options panel,
+    /// their labels handed to the scene's ChangeLanguage.</summary>
+    public static Options Menu(GameObject canvas, ChangeLanguage language)
+    {
+        language.shop = Ui.Text(Ui.Add(canvas, "ButtonShop", typeof(Button)), "Text");
+        language.collection = Ui.Text(Ui.Add(canvas, "ButtonCollection", typeof(Button)), "Text");
+        language.optionsButton = Ui.Text(Ui.Add(canvas, "ButtonOptions", typeof(Button)), "Text");
+        Options o = Build(canvas);
+        o.Labels(language);
+        return o;
+    }
+
+    /// <summary>The coin and gem counters; their texts read "0" in the editor until the totals
+    /// change.</summary>
+    public static (TextMeshProUGUI coins, TextMeshProUGUI gems) Counters(GameObject canvas)
+    {
+        GameObject count = Ui.Add(canvas, "PanelCountPlayer", typeof(PanelCountPlayer));
+        TextMeshProUGUI coins = Ui.Tagged(count, "TextCoins", "TextCoins", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+        TextMeshProUGUI gems = Ui.Tagged(count, "TextGems", "TextGems", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+        coins.text = "0";
+        gems.text = "0";
+        return (coins, gems);
+    }
+
     /// <summary>Hands the panel's labels to the scene's ChangeLanguage.</summary>
     public void Labels(ChangeLanguage language)
     {

@@ -70,7 +70,7 @@ public static class ShopScenes
         }
         buyYes = Ui.Add(window, "ButtonYes", typeof(Button)).GetComponent<Button>();
 
-        Counters(canvas);
+        (textCoins, textGems) = Options.Counters(canvas);
         Menu(canvas, ChangeLanguage.ThisScene.ShopScene);
     }
 
@@ -128,24 +128,11 @@ public static class ShopScenes
         }
     }
 
-    private static void Counters(GameObject canvas)
-    {
-        GameObject count = Ui.Add(canvas, "PanelCountPlayer", typeof(PanelCountPlayer));
-        textCoins = Ui.Tagged(count, "TextCoins", "TextCoins", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
-        textGems = Ui.Tagged(count, "TextGems", "TextGems", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
-        // The texts show 0 until a total differs from it.
-        textCoins.text = "0";
-        textGems.text = "0";
-    }
-
-    // The labels of the shop and collection buttons, the options button and the options panel.
+    // The scene's ChangeLanguage with the menu's labels and the options panel.
     private static void Menu(GameObject canvas, ChangeLanguage.ThisScene scene)
     {
         ChangeLanguage language = Ui.Add(canvas, "ChangeLanguage", typeof(ChangeLanguage)).GetComponent<ChangeLanguage>();
         language.scene = scene;
-        language.shop = Ui.Text(Ui.Add(canvas, "ButtonShop", typeof(Button)), "Text");
-        language.collection = Ui.Text(Ui.Add(canvas, "ButtonCollection", typeof(Button)), "Text");
-        language.optionsButton = Ui.Text(Ui.Add(canvas, "ButtonOptions", typeof(Button)), "Text");
-        Options.Build(canvas).Labels(language);
+        Options.Menu(canvas, language);
     }
 }

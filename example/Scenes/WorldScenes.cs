@@ -34,9 +34,6 @@ public static class WorldScenes
         ChangeLanguage language = canvas.GetComponent<ChangeLanguage>();
         language.scene = ChangeLanguage.ThisScene.WorldsScene;
         language.worldTitle = Ui.Text(canvas, "Title");
-        language.shop = Ui.Text(Ui.Add(canvas, "ButtonShop", typeof(Button)), "Text");
-        language.collection = Ui.Text(Ui.Add(canvas, "ButtonCollection", typeof(Button)), "Text");
-        language.optionsButton = Ui.Text(Ui.Add(canvas, "ButtonOptions", typeof(Button)), "Text");
 
         // Children: 0 image, 1 lock, 2 frame, 3 cost (Button; child 1 text), 4 name; world 2 starts
         // locked.
@@ -58,15 +55,8 @@ public static class WorldScenes
             world.buttonWorld[i] = button;
         }
 
-        options = Options.Build(canvas);
-        options.Labels(language);
-
-        // The counters' texts read "0" in the editor until the totals change.
-        GameObject count = Ui.Add(canvas, "PanelCountPlayer", typeof(PanelCountPlayer));
-        coins = Ui.Tagged(count, "TextCoins", "TextCoins", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
-        gems = Ui.Tagged(count, "TextGems", "TextGems", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
-        coins.text = "0";
-        gems.text = "0";
+        options = Options.Menu(canvas, language);
+        (coins, gems) = Options.Counters(canvas);
 
         GameObject daily = Ui.Add(canvas, "DailyGems", typeof(RewardsController));
         rewards = daily.GetComponent<RewardsController>();
