@@ -11,6 +11,7 @@ public static partial class Session
     public static void Run()
     {
         Title();
+        Levels();
     }
 
     /// <summary>The title with what the save file restored, then Play.</summary>

@@ -9,5 +9,6 @@ public static class Scenes
     {
         Assets.Make();
         StartScenes.Register();
+        LevelScene.Register();
     }
 }
