@@ -49,6 +49,12 @@ public static partial class Session
         if (first)
         {
             Console.WriteLine("Intro played, mission " + ManagerMission.managerMission.tipMission + ": " + Challenges());
+            EngineHost.SetGyro(new Vector3(0, 1, 0));
+            EngineHost.Seconds(0.25f);
+            EngineHost.SetGyro(Vector3.zero);
+            double tilt = Math.Acos(LevelScene.board.transform.up.y) * 180 / Math.PI;
+            Console.WriteLine("Tilt: the gyro turns the target to " + LevelScene.target.transform.position + ", the board tilts "
+                + tilt.ToString("F1") + " degrees toward it");
         }
 
         GameObject ball = GameObject.FindGameObjectWithTag("Ball");

@@ -14,6 +14,9 @@ public static class LevelScene
 
     public static GameObject target, board, plataform, goal, gemCoin, cameraLevel, tutorials;
     public static GameObject[] coins, preBalls;
+    public static GameObject spike01, spike02, bomb, teleport, platform, mill, rotatorY, rotatorZ, scroll;
+    public static GameObject[] propellers, objectButtons;
+    public static Animator door;
     public static ManagerButtons buttons;
     public static PanelWin win;
 
@@ -36,7 +39,7 @@ public static class LevelScene
 
     private static void Build(int world, int level)
     {
-        target = Ui.Tagged(null, "PlataformTarget", "PlataformTarget", typeof(MovementTarget));
+        target = Ui.Tagged(null, "PlataformTarget", "PlataformTarget", typeof(MovementTarget), typeof(MovimientoTeclado));
         target.transform.position = new Vector3(0, 5, 0);
         board = Ui.Add(null, "Plataform", typeof(RotationPlataform));
         plataform = Ui.Tagged(board, "ColliderPlataform", "ColliderPlataform", typeof(Collider));
@@ -60,6 +63,7 @@ public static class LevelScene
             preBalls[i].transform.position = new Vector3(2 * i - 3, 1, -3);
             Ui.Add(Ui.Add(preBalls[i], "CanvasLife"), "SliderLife", typeof(Slider));
         }
+        Objects();
         cameraLevel = Ui.Add(null, "Main Camera", typeof(CameraMovement));
         cameraLevel.transform.position = new Vector3(0, 10, -8);
 
@@ -138,6 +142,59 @@ public static class LevelScene
         GameObject black = Ui.Add(canvas, "PanelsBlack", typeof(PanelsBlackAnimation), typeof(Animator));
         black.GetComponent<PanelsBlackAnimation>().canvasLevel = canvas;
         EngineHost.AddState(black.GetComponent<Animator>(), "Open", 0.5f);
+    }
+
+    // One of each level object on the board.
+    private static void Objects()
+    {
+        spike01 = Ui.Tagged(board, "Spike01", "Spike01", typeof(DamageSpike), typeof(Collider));
+        spike01.GetComponent<DamageSpike>().damage = 1;
+        spike02 = Ui.Tagged(board, "Spike02", "Spike02", typeof(ComportamientoPatron), typeof(Collider));
+        Patrol(spike02, new Vector3(2, 0, -2), new Vector3(2, 0, 2));
+        bomb = Ui.Add(board, "ExplosiveBomb", typeof(ExplosiveBomb), typeof(Collider));
+        bomb.GetComponent<ExplosiveBomb>().damage = 1;
+        bomb.GetComponent<ExplosiveBomb>().time = 3;
+        // The name picks the launch's sound.
+        string[] names = { "PropellerHole", "PropellerTurbo", "Rebote" };
+        propellers = new GameObject[names.Length];
+        for (int i = 0; i < names.Length; i++)
+        {
+            propellers[i] = Ui.Add(board, names[i], typeof(PropellerHole), typeof(Collider));
+            propellers[i].GetComponent<PropellerHole>().force = 5;
+            propellers[i].GetComponent<PropellerHole>().time = 2;
+        }
+        teleport = Ui.Add(board, "PuntoTeletransporte", typeof(PuntoTeletransporte), typeof(Collider));
+        teleport.GetComponent<PuntoTeletransporte>().destino = Ui.Add(board, "PuntoDestino").transform;
+        teleport.GetComponent<PuntoTeletransporte>().destino.localPosition = new Vector3(5, 0, -5);
+        platform = Ui.Add(board, "PlataformaMovil", typeof(MovimientoPlataforma), typeof(ComportamientoPatron), typeof(Collider));
+        Patrol(platform, new Vector3(-5, 0, 0), new Vector3(-5, 0, 4));
+        door = Ui.Add(board, "Door", typeof(Animator)).GetComponent<Animator>();
+        mill = Ui.Add(board, "Molino", typeof(RotateMolino));
+        objectButtons = new GameObject[3];
+        for (int i = 0; i < objectButtons.Length; i++)
+        {
+            objectButtons[i] = Ui.Add(board, "ObjectButton" + (i + 1), typeof(ObjectButton), typeof(Animator), typeof(Collider));
+            ObjectButton button = objectButtons[i].GetComponent<ObjectButton>();
+            button.numFunction = i + 1;
+            button.animObject = door;
+            button.molino = mill;
+            button.waitTime = 1;
+        }
+        rotatorY = Ui.Add(board, "RotateObjectY", typeof(RotateObjectY));
+        rotatorZ = Ui.Add(board, "RotateObjectZ", typeof(RotateObjectZ));
+        scroll = Ui.Add(board, "Scroll", typeof(Scroll), typeof(Renderer));
+        scroll.GetComponent<Scroll>().velocidad = 0.5f;
+    }
+
+    // Two waypoints at speed 2, the object starting at the first.
+    private static void Patrol(GameObject patrol, Vector3 from, Vector3 to)
+    {
+        ComportamientoPatron pattern = patrol.GetComponent<ComportamientoPatron>();
+        pattern.HitosPatronMovimiento = new[] { Ui.Add(board, patrol.name + "Hito1"), Ui.Add(board, patrol.name + "Hito2") };
+        pattern.HitosPatronMovimiento[0].transform.localPosition = from;
+        pattern.HitosPatronMovimiento[1].transform.localPosition = to;
+        pattern.VelocidadesPatronMovimiento = new[] { 2f, 2f };
+        patrol.transform.localPosition = from;
     }
 
     private static GameObject Coin(GameObject parent, string name)
