@@ -20,6 +20,7 @@ public static partial class Session
         EngineHost.Frames(2);
     }
 
+    /// <summary>Level 1 of world 1, loaded as the map's ChargeLevel(1) loads it.</summary>
     private static void EnterLevelOne()
     {
         ManagerScenes.managerScenes.numWorld = 1;
@@ -67,7 +68,7 @@ public static partial class Session
                 EngineHost.Touch("OnTriggerEnter", ball, pickup);
             }
         }
-        EngineHost.Touch("OnTriggerExit", ball, LevelScene.plataform);
+        EngineHost.Touch("OnTriggerExit", ball, LevelScene.colliderPlataform);
         if (first)
         {
             Console.WriteLine(ball.GetComponent<FeaturesBall>().nameAnimal + ": 2 coins" + (gemShown ? " and the gem" : " (the gem won before)")

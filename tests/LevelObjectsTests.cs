@@ -150,13 +150,13 @@ public class LevelObjectsTests
         Assert.True(Sounding("sfx_8"));
 
         GameObject ball = Level.Ball;
-        Transform platform = LevelScene.platform.transform;
-        Level.Touch(ball, LevelScene.platform, "OnTriggerStay");
+        Transform platform = LevelScene.movingPlatform.transform;
+        Level.Touch(ball, LevelScene.movingPlatform, "OnTriggerStay");
         Vector3 offset = ball.transform.position - platform.position, from = platform.position;
         EngineHost.Seconds(3);
         Assert.True(Vector3.Distance(from, platform.position) > 1);
         Near(platform.position + offset, ball.transform.position);
-        Level.Touch(ball, LevelScene.platform, "OnTriggerExit");
+        Level.Touch(ball, LevelScene.movingPlatform, "OnTriggerExit");
         Vector3 left = ball.transform.position;
         EngineHost.Seconds(1);
         Assert.Equal(left, ball.transform.position);

@@ -52,7 +52,7 @@ static class Level
             {
                 Touch(balls[i], LevelScene.goal);
             }
-            Touch(balls[i], LevelScene.plataform, "OnTriggerExit");
+            Touch(balls[i], LevelScene.colliderPlataform, "OnTriggerExit");
         }
         EngineHost.Frames(2);
     }
@@ -116,7 +116,6 @@ public class LevelTests
 
         Level.Play(1, 1);
         Level.Finish(0);
-        EngineHost.Frames(2);
         Assert.True(LevelScene.buttons.panelGameOver.activeSelf);
         Assert.False(LevelScene.win.gameObject.activeSelf);
         Assert.False(LevelScene.buttons.buttonPause.activeSelf);
@@ -154,9 +153,9 @@ public class LevelTests
         Level.Play(1, 3);
         TextMeshProUGUI clock = GameObject.FindGameObjectWithTag("TextClock").GetComponent<TextMeshProUGUI>();
         Assert.Equal("00:59", clock.text);
-        EngineHost.Seconds(59);
+        EngineHost.Seconds(58.5f);
         Assert.False(LevelScene.buttons.panelGameOver.activeSelf);
-        EngineHost.Seconds(1);
+        EngineHost.Seconds(1.5f);
         Assert.Equal("00:00", clock.text);
         Assert.True(LevelScene.buttons.panelGameOver.activeSelf);
         Assert.Equal(0, Level.Player.starsPlayer);

@@ -7,14 +7,14 @@ using UnityEngine.UI;
 /// </summary>
 public static class LevelScene
 {
-    public const int Worlds = 2, Levels = 20;
+    private const int Worlds = 2, Levels = 20;
 
     // Two coins a level, level 1's doubled by the ad, make 100 after seven levels: animal 3's price.
     public const float CoinValue = 6.25f;
 
-    public static GameObject target, board, plataform, goal, gemCoin, cameraLevel, tutorials;
+    public static GameObject target, board, colliderPlataform, goal, gemCoin, cameraLevel, tutorials;
     public static GameObject[] coins, preBalls;
-    public static GameObject spike01, spike02, bomb, teleport, platform, mill, rotatorY, rotatorZ, scroll;
+    public static GameObject spike01, spike02, bomb, teleport, movingPlatform, mill, rotatorY, rotatorZ, scroll;
     public static GameObject[] propellers, objectButtons;
     public static Animator door;
     public static ManagerButtons buttons;
@@ -42,7 +42,7 @@ public static class LevelScene
         target = Ui.Tagged(null, "PlataformTarget", "PlataformTarget", typeof(MovementTarget), typeof(MovimientoTeclado));
         target.transform.position = new Vector3(0, 5, 0);
         board = Ui.Add(null, "Plataform", typeof(RotationPlataform));
-        plataform = Ui.Tagged(board, "ColliderPlataform", "ColliderPlataform", typeof(Collider));
+        colliderPlataform = Ui.Tagged(board, "ColliderPlataform", "ColliderPlataform", typeof(Collider));
         goal = Ui.Tagged(board, "ColliderGoal", "ColliderGoal", typeof(Collider));
         goal.transform.localPosition = new Vector3(4, 0, 4);
         coins = new GameObject[3];
@@ -166,8 +166,8 @@ public static class LevelScene
         teleport = Ui.Add(board, "PuntoTeletransporte", typeof(PuntoTeletransporte), typeof(Collider));
         teleport.GetComponent<PuntoTeletransporte>().destino = Ui.Add(board, "PuntoDestino").transform;
         teleport.GetComponent<PuntoTeletransporte>().destino.localPosition = new Vector3(5, 0, -5);
-        platform = Ui.Add(board, "PlataformaMovil", typeof(MovimientoPlataforma), typeof(ComportamientoPatron), typeof(Collider));
-        Patrol(platform, new Vector3(-5, 0, 0), new Vector3(-5, 0, 4));
+        movingPlatform = Ui.Add(board, "PlataformaMovil", typeof(MovimientoPlataforma), typeof(ComportamientoPatron), typeof(Collider));
+        Patrol(movingPlatform, new Vector3(-5, 0, 0), new Vector3(-5, 0, 4));
         door = Ui.Add(board, "Door", typeof(Animator)).GetComponent<Animator>();
         mill = Ui.Add(board, "Molino", typeof(RotateMolino));
         objectButtons = new GameObject[3];
