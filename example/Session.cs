@@ -13,6 +13,8 @@ public static partial class Session
         Title();
         WorldsScreen();
         Map();
+        Levels();
+        Map();
         Shop();
         Collection();
         Options();

@@ -82,8 +82,6 @@ public class WorldsTests
     public void ChargeLevelShowsALoadedInterstitialAndAsksForTheLevelWithItsMusic()
     {
         Boot.Fresh();
-        // The level scenes are another part's: an empty one stands in.
-        EngineHost.RegisterScene("Level_01_003", () => { });
         Map(1);
         int shown = 0;
         ManagerAds.managerAds.interstitial.OnAdClosed += (sender, args) => shown++;

@@ -11,5 +11,6 @@ public static class Scenes
         StartScenes.Register();
         WorldScenes.Register();
         ShopScenes.Register();
+        LevelScene.Register();
     }
 }
