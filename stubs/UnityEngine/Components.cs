@@ -13,7 +13,6 @@ namespace UnityEngine
     {
         internal Dictionary<string, (float length, string endMessage)> states = new Dictionary<string, (float, string)>();
         internal Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        internal string entryState = "Idle";
         private string state;
         private float stateEnd;
 
@@ -30,7 +29,7 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            return new AnimatorStateInfo(state ?? entryState);
+            return new AnimatorStateInfo(state ?? "Idle");
         }
 
         internal void Tick()

@@ -87,14 +87,11 @@ namespace UnityEngine
         public const int NeverSleep = -1;
     }
 
+    /// <summary>The engine's log, which the player does not show.</summary>
     public static class Debug
     {
         public static void Log(object message)
         {
-            if (EngineHost.logToConsole)
-            {
-                Console.WriteLine(message);
-            }
         }
     }
 

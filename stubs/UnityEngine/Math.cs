@@ -61,12 +61,12 @@ namespace UnityEngine
             return a + (b - a) * t;
         }
 
-        public static Vector3 Cross(Vector3 a, Vector3 b)
+        internal static Vector3 Cross(Vector3 a, Vector3 b)
         {
             return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         }
 
-        public static float Dot(Vector3 a, Vector3 b)
+        internal static float Dot(Vector3 a, Vector3 b)
         {
             return a.x * b.x + a.y * b.y + a.z * b.z;
         }
@@ -195,7 +195,7 @@ namespace UnityEngine
             return Math.Abs(f);
         }
 
-        public static float Clamp01(float value)
+        internal static float Clamp01(float value)
         {
             return value < 0 ? 0 : value > 1 ? 1 : value;
         }

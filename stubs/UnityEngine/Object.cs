@@ -124,7 +124,7 @@ namespace UnityEngine
             return (T)AddComponent(typeof(T));
         }
 
-        public Component AddComponent(Type type)
+        internal Component AddComponent(Type type)
         {
             Component c = (Component)Activator.CreateInstance(type, true);
             EngineHost.EmptyStrings(c);
@@ -279,7 +279,7 @@ namespace UnityEngine
 
         public Vector3 up => rotation * Vector3.up;
 
-        public Transform root => parentTransform == null ? this : parentTransform.root;
+        internal Transform root => parentTransform == null ? this : parentTransform.root;
 
         // Setting the parent keeps the world position, as the engine does.
         public Transform parent
