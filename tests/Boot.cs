@@ -34,6 +34,12 @@ static class Boot
         EngineHost.Frames(2);
     }
 
+    /// <summary>The features of animal prefab i.</summary>
+    public static FeaturesBall Animal(int i)
+    {
+        return ManagerAnimal.managerAnimal.prefabsAnimals[i].GetComponent<FeaturesBall>();
+    }
+
     /// <summary>Loads a scene as ManagerScenes does and lets its first frames run.</summary>
     public static void Load(string scene, int frames = 3)
     {

@@ -6,11 +6,6 @@ using Xunit;
 
 public class CollectionTests
 {
-    private static FeaturesBall Animal(int i)
-    {
-        return ManagerAnimal.managerAnimal.prefabsAnimals[i].GetComponent<FeaturesBall>();
-    }
-
     private static Transform Button(int i)
     {
         return ManagerCollection.managerCollection.buttonsAnimals[i].transform;
@@ -25,8 +20,8 @@ public class CollectionTests
     private static void OpenCollection()
     {
         Boot.Fresh();
-        Animal(2).unlocked = true;
-        Animal(2).obtained = true;
+        Boot.Animal(2).unlocked = true;
+        Boot.Animal(2).obtained = true;
         Boot.Load("CollectionScene");
     }
 
@@ -35,8 +30,8 @@ public class CollectionTests
     {
         OpenCollection();
         Assert.Equal("Zebra", Button(2).GetChild(2).GetComponent<TextMeshProUGUI>().text);
-        Assert.Same(Animal(2).imgCollectionUnlocked, Button(2).GetChild(0).GetComponent<Image>().sprite);
-        Assert.Same(Animal(2).imgCollectionLocked, Button(2).GetChild(1).GetComponent<Image>().sprite);
+        Assert.Same(Boot.Animal(2).imgCollectionUnlocked, Button(2).GetChild(0).GetComponent<Image>().sprite);
+        Assert.Same(Boot.Animal(2).imgCollectionLocked, Button(2).GetChild(1).GetComponent<Image>().sprite);
         Assert.False(Button(0).GetChild(1).gameObject.activeSelf);
         Assert.True(Button(1).GetChild(1).gameObject.activeSelf);
         Assert.False(Button(2).GetChild(1).gameObject.activeSelf);
@@ -112,7 +107,7 @@ public class CollectionTests
         EngineHost.Frame();
         Assert.Same(ManagerAnimal.managerAnimal.prefabsAnimals[2], ManagerAnimal.managerAnimal.animalSelected[1]);
         Assert.Equal(2, ManagerAnimal.managerAnimal.numAnimalsSelected[1]);
-        Assert.Same(Animal(2).imgCollectionUnlocked, slot.transform.GetChild(1).GetComponent<Image>().sprite);
+        Assert.Same(Boot.Animal(2).imgCollectionUnlocked, slot.transform.GetChild(1).GetComponent<Image>().sprite);
         Assert.False(slot.transform.GetChild(0).gameObject.activeSelf);
         Assert.Equal(Button(2).position, icon.transform.position);
 
@@ -128,7 +123,7 @@ public class CollectionTests
         slot = Slot(1);
         GameObject image = slot.transform.GetChild(1).gameObject;
         Assert.True(image.activeSelf);
-        Assert.Same(Animal(2).imgCollectionUnlocked, image.GetComponent<Image>().sprite);
+        Assert.Same(Boot.Animal(2).imgCollectionUnlocked, image.GetComponent<Image>().sprite);
         Assert.False(slot.transform.GetChild(0).gameObject.activeSelf);
         Assert.True(Slot(0).transform.GetChild(0).gameObject.activeSelf);
         EngineHost.ReleaseMouse();

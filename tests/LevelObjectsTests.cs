@@ -50,9 +50,7 @@ public class LevelObjectsTests
     public void TheCameraFollowsBallOneOnceTheTutorialIsClosedAndGoesHomeAfterTheIntro()
     {
         Boot.Fresh();
-        ManagerScenes.managerScenes.numWorld = 1;
-        ManagerScenes.managerScenes.numLevel = 1;
-        Boot.Load("Level_01_001");
+        Level.Open(1, 1);
         Transform view = LevelScene.cameraLevel.transform;
         Vector3 home = view.position;
         EngineHost.Seconds(1);

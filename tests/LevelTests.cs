@@ -18,14 +18,20 @@ static class Level
     /// until play starts.</summary>
     public static void Play(int world, int level)
     {
-        ManagerScenes.managerScenes.numWorld = world;
-        ManagerScenes.managerScenes.numLevel = level;
-        Boot.Load(LevelScene.Name(world, level), 2);
+        Open(world, level);
         if (LevelScene.tutorials.transform.childCount > 0)
         {
             LevelScene.tutorials.transform.GetChild(0).GetComponent<FeaturesTutorials>().OnClickLevel();
         }
         Until(() => GameObject.FindGameObjectWithTag("Panel/Game") != null);
+    }
+
+    /// <summary>Loads the level as the map's button does.</summary>
+    public static void Open(int world, int level)
+    {
+        ManagerScenes.managerScenes.numWorld = world;
+        ManagerScenes.managerScenes.numLevel = level;
+        Boot.Load(LevelScene.Name(world, level), 2);
     }
 
     public static void Touch(GameObject a, GameObject b, string message = "OnTriggerEnter")
@@ -289,9 +295,7 @@ public class LevelTests
     public void ALevelsTutorialHoldsThePlayUntilClosedAndIsNotShownOnceSeen()
     {
         Boot.Fresh();
-        ManagerScenes.managerScenes.numWorld = 1;
-        ManagerScenes.managerScenes.numLevel = 1;
-        Boot.Load("Level_01_001");
+        Level.Open(1, 1);
         FeaturesTutorials tutorial = LevelScene.tutorials.transform.GetChild(0).GetComponent<FeaturesTutorials>();
         EngineHost.Seconds(5);
         Assert.Equal(1, tutorial.numTuto);
@@ -305,9 +309,7 @@ public class LevelTests
         Boot.Load("Level_01_001");
         Assert.Equal(0, LevelScene.tutorials.transform.childCount);
         Boot.Restart();
-        ManagerScenes.managerScenes.numWorld = 1;
-        ManagerScenes.managerScenes.numLevel = 1;
-        Boot.Load("Level_01_001");
+        Level.Open(1, 1);
         Assert.Equal(0, LevelScene.tutorials.transform.childCount);
         Assert.True(ManagerTutorials.managerTutorials.endTuto);
     }

@@ -5,11 +5,6 @@ using Xunit;
 
 public class ShopTests
 {
-    private static FeaturesBall Animal(int i)
-    {
-        return ManagerAnimal.managerAnimal.prefabsAnimals[i].GetComponent<FeaturesBall>();
-    }
-
     private static Transform Button(int i)
     {
         return ManagerShop.managerShop.buttonsAnimals[i].transform;
@@ -24,8 +19,8 @@ public class ShopTests
     private static void OpenShop(float coins, float gems)
     {
         Boot.Fresh();
-        Animal(1).unlocked = true;
-        Animal(3).unlocked = true;
+        Boot.Animal(1).unlocked = true;
+        Boot.Animal(3).unlocked = true;
         ManagerPlayer.managerPlayer.coinsPlayer = coins;
         ManagerPlayer.managerPlayer.gemsPlayer = gems;
         Boot.Load("ShopScene");
@@ -35,15 +30,15 @@ public class ShopTests
     public void ShopShowsEachAnimalOwnedLockedOrForSaleInItsCurrency()
     {
         Boot.Fresh();
-        Animal(1).unlocked = true;
-        Animal(3).unlocked = true;
-        Animal(4).obtained = true;
+        Boot.Animal(1).unlocked = true;
+        Boot.Animal(3).unlocked = true;
+        Boot.Animal(4).obtained = true;
         Boot.Load("ShopScene");
 
         Assert.False(ShopScenes.panelBuy.activeSelf);
         Assert.Equal("Gazelle", Button(1).GetChild(2).GetComponent<TextMeshProUGUI>().text);
-        Assert.Same(Animal(2).imgShopGray, Button(2).GetComponent<Image>().sprite);
-        Assert.Same(Animal(2).imgShopObtained, Button(2).GetChild(0).GetComponent<Image>().sprite);
+        Assert.Same(Boot.Animal(2).imgShopGray, Button(2).GetComponent<Image>().sprite);
+        Assert.Same(Boot.Animal(2).imgShopObtained, Button(2).GetChild(0).GetComponent<Image>().sprite);
         // Owned, also when the save had it obtained but not unlocked.
         foreach (int owned in new[] { 0, 4 })
         {
@@ -52,7 +47,7 @@ public class ShopTests
             Assert.False(Button(owned).GetChild(1).gameObject.activeSelf);
             Assert.False(Button(owned).GetChild(3).gameObject.activeSelf);
         }
-        Assert.True(Animal(4).unlocked);
+        Assert.True(Boot.Animal(4).unlocked);
         // Locked: no image, name or price.
         Assert.False(Button(2).GetComponent<Button>().interactable);
         Assert.True(Button(2).GetChild(1).gameObject.activeSelf);
@@ -107,7 +102,7 @@ public class ShopTests
         ManagerShop.managerShop.PanelBuyNo();
         Assert.False(ShopScenes.panelBuy.activeSelf);
         Assert.Equal(100, ManagerPlayer.managerPlayer.coinsPlayer);
-        Assert.False(Animal(1).obtained);
+        Assert.False(Boot.Animal(1).obtained);
 
         Button(3).GetComponent<PanelBuy>().Buy();
         ManagerShop.managerShop.PanelBuyYes();
@@ -118,8 +113,8 @@ public class ShopTests
         Assert.True(Button(3).GetChild(0).gameObject.activeSelf);
 
         Boot.Restart();
-        Assert.True(Animal(3).obtained);
-        Assert.False(Animal(1).obtained);
+        Assert.True(Boot.Animal(3).obtained);
+        Assert.False(Boot.Animal(1).obtained);
         Assert.Equal(5, ManagerPlayer.managerPlayer.gemsPlayer);
         Assert.Empty(EngineHost.errors);
     }
