@@ -86,7 +86,7 @@ public class LifeBall : MonoBehaviour
     {
         if (_valor <= 0)
         {
-            ManagerAudio.managerAudio.StartAnimalSound(animalType, "daño" + Random.Range(1, 2));
+            ManagerAudio.managerAudio.StartAnimalSound(animalType, "daño" + Random.Range(1, 3));
         }
 
         canvasLife.SetActive(true);

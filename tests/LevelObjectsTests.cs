@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -83,6 +85,15 @@ public class LevelObjectsTests
         Assert.Equal(1, life.life);
         EngineHost.Seconds(3.1f);
         Assert.False(bar.activeSelf);
+        // A hurt plays either of the animal's two hurt clips.
+        HashSet<string> heard = new HashSet<string>();
+        for (int i = 0; i < 10; i++)
+        {
+            life.ChangeLife(0);
+            AudioSource[] sources = ManagerAudio.managerAudio.gameObject.GetComponents<AudioSource>();
+            heard.Add(sources[sources.Length - 1].clip.name);
+        }
+        Assert.Equal(new[] { "guepardo_3", "guepardo_4" }, heard.OrderBy(n => n));
 
         Level.Touch(balls[0], LevelScene.bomb, "OnCollisionEnter");
         Level.Touch(balls[0], LevelScene.bomb, "OnTriggerStay");
