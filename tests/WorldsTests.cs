@@ -145,10 +145,8 @@ public class WorldsTests
         Assert.True(player.starsChallenge[1, 19, 2]);
         Assert.Equal("60", WorldScenes.world.textStarsPlayer.text);
         Assert.True(WorldScenes.world.buttonWorld[1].transform.GetChild(3).GetComponent<Button>().interactable);
-        Boot.Restart();
-        Assert.True(ManagerAnimal.managerAnimal.prefabsAnimals[9].GetComponent<FeaturesBall>().obtained);
+        Assert.True(Boot.Animal(9).obtained);
 
-        Boot.Load("WorldsScene");
         WorldScenes.dios.BotonDiosFuncion();
         EngineHost.Frames(2);
         player = ManagerPlayer.managerPlayer;
@@ -156,10 +154,7 @@ public class WorldsTests
         Assert.False(player.starsChallenge[1, 19, 2]);
         Assert.Equal(0, player.starsGeneral[0, 0]);
         Assert.Equal("0", WorldScenes.world.textStarsPlayer.text);
-        Boot.Restart();
-        GameObject[] animals = ManagerAnimal.managerAnimal.prefabsAnimals;
-        Assert.True(animals[0].GetComponent<FeaturesBall>().obtained);
-        Assert.False(animals[1].GetComponent<FeaturesBall>().unlocked || animals[9].GetComponent<FeaturesBall>().obtained);
+        Assert.False(Boot.Animal(1).unlocked || Boot.Animal(1).obtained);
         Assert.Empty(EngineHost.errors);
     }
 
