@@ -186,6 +186,16 @@ public class LevelTests
     public void InLevelMenuPausesRetriesAndGoesToTheNextLevelOrTheMap()
     {
         Boot.Fresh();
+        // Paused in the intro, the pause enables the target, but no fixed step moves it.
+        Level.Open(1, 1);
+        LevelScene.buttons.PauseScene();
+        Vector3 start = LevelScene.target.transform.position;
+        EngineHost.SetGyro(new Vector3(0, 1, 0));
+        EngineHost.Frames(10);
+        Assert.Equal(start, LevelScene.target.transform.position);
+        EngineHost.SetGyro(Vector3.zero);
+        LevelScene.buttons.PauseScene();
+
         Level.Play(1, 1);
         ManagerButtons buttons = LevelScene.buttons;
         TextMeshProUGUI clock = GameObject.FindGameObjectWithTag("TextClock").GetComponent<TextMeshProUGUI>();
