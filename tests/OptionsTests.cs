@@ -92,6 +92,15 @@ public class OptionsTests
         Assert.Equal("preTutorial_02(Clone)", shown.gameObject.name);
         Assert.Equal(string.Format(ManagerLanguage.managerLanguage.tutorials[1], Environment.NewLine),
             shown.GetChild(1).GetComponent<TextMeshProUGUI>().text);
+        // Its pager turns forward once, to its last page, in the centre, with the back button shown.
+        PanelScroll pager = shown.GetChild(2).GetComponent<PanelScroll>();
+        GameObject back = shown.GetChild(3).gameObject;
+        Assert.False(back.activeSelf);
+        pager.ActiveRight();
+        EngineHost.Frames(20);
+        Assert.Equal(1, pager.pagePresent);
+        Assert.InRange(pager.pages[1].transform.localPosition.x, -1f, 1f);
+        Assert.True(back.activeSelf);
         Assert.Empty(EngineHost.errors);
     }
 

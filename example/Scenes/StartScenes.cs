@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// LoadingScene, and StartScene with the managers that it makes and keeps, the animal and tutorial
-/// prefabs and the title.
+/// prefabs (a close button, a text and a pager of two blank pages) and the title.
 /// </summary>
 public static class StartScenes
 {
@@ -96,6 +96,11 @@ public static class StartScenes
             tutorial.GetComponent<FeaturesTutorials>().buttonTuto = Assets.Sprite("buttonTuto_0" + (i + 1));
             Ui.Add(tutorial, "ButtonClose", typeof(Button));
             Ui.Text(tutorial, "Text");
+            PanelScroll pager = Ui.Add(tutorial, "PanelScroll", typeof(PanelScroll)).GetComponent<PanelScroll>();
+            pager.posAuxX = 800;
+            pager.pages = new[] { Ui.Add(pager.gameObject, "Page_01"), Ui.Add(pager.gameObject, "Page_02") };
+            Ui.Tagged(tutorial, "ButtonBack", "Panel/Tutorials/ScrollBack", typeof(Button));
+            Ui.Tagged(tutorial, "ButtonFord", "Panel/Tutorials/ScrollFord", typeof(Button));
             tutorials.prefabsTutorials[i] = EngineHost.MakePrefab(tutorial);
         }
 
