@@ -73,8 +73,6 @@ public class BotonDios : MonoBehaviour
             }
         }
 
-        // Hands the table on to the animals' own flags, which the shop, the collection and the
-        // slots read.
         ManagerAnimal.managerAnimal.LoadFeaturesAnimals();
 
         // Reloads the current scene so its screens are rebuilt from the changed values.
