@@ -111,18 +111,22 @@ public class ManagerLanguage : MonoBehaviour
         var reader = new WWW(pathAnimals);
         while (!reader.isDone) { }
         txtAnimals = reader.text;
+        reader.Dispose();
 
         reader = new WWW(pathTutorials);
         while (!reader.isDone) { }
         txtTutorials = reader.text;
+        reader.Dispose();
 
         reader = new WWW(pathButtons);
         while (!reader.isDone) { }
         txtButtons = reader.text;
+        reader.Dispose();
 
         reader = new WWW(pathOthers);
         while (!reader.isDone) { }
         txtOthers = reader.text;
+        reader.Dispose();
 
         GetText();  //Obtenemos el texto del archivo anterior según el idioma
     }
@@ -131,11 +135,11 @@ public class ManagerLanguage : MonoBehaviour
     {
         int index;
 
-        // Line 0 of every file is skipped as a header. A trailing newline leaves an empty last
-        // entry, and any extra line overruns the fixed-size arrays.
+        // Line 0 of every file is skipped as a header. Lines past the fixed-size arrays, such as
+        // the empty entry that a trailing newline leaves, are not read.
         string[] languagesAnimals = txtAnimals.Split('\n');
         index = 0;
-        for (int i = 1; i < languagesAnimals.Length; i++)
+        for (int i = 1; i < languagesAnimals.Length && index < managerLanguage.animals.GetLength(0); i++)
         {
             // Each animal line must hold at least "name;description", otherwise index 1 throws.
             string[] spliterAnimals = languagesAnimals[i].Split(';');
@@ -147,7 +151,7 @@ public class ManagerLanguage : MonoBehaviour
 
         string[] languagesTutorials = txtTutorials.Split('\n');
         index = 0;
-        for (int i = 1; i < languagesTutorials.Length; i++)
+        for (int i = 1; i < languagesTutorials.Length && index < managerLanguage.tutorials.Length; i++)
         {
             managerLanguage.tutorials[index] = languagesTutorials[i];
             index++;
@@ -155,7 +159,7 @@ public class ManagerLanguage : MonoBehaviour
 
         string[] languagesButtons = txtButtons.Split('\n');
         index = 0;
-        for (int i = 1; i < languagesButtons.Length; i++)
+        for (int i = 1; i < languagesButtons.Length && index < managerLanguage.buttons.Length; i++)
         {
             managerLanguage.buttons[index] = languagesButtons[i];
             index++;

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -87,5 +88,19 @@ public class StartTests
         Assert.Equal("Spielen", StartScenes.startLabel.text);
         Assert.Equal(new[] { "Welten", "Welt 1{0}Savanne", "Welt 2{0}Dschungel" }, ManagerLanguage.managerLanguage.worlds);
         Assert.Equal("Mission", ManagerLanguage.managerLanguage.buttons[10]);
+
+        // Files that end with a line break load the same.
+        string files = Path.Combine(Application.streamingAssetsPath, "TextsLanguages");
+        Directory.CreateDirectory(Path.Combine(files, "DE_"));
+        foreach (string file in Directory.GetFiles(Path.Combine(files, "DE")))
+        {
+            File.WriteAllText(Path.Combine(files, "DE_", Path.GetFileName(file)), File.ReadAllText(file) + "\n");
+        }
+        ManagerLanguage.managerLanguage.LoadFileLanguage("FR");
+        ManagerLanguage.managerLanguage.LoadFileLanguage("DE_");
+        Directory.Delete(Path.Combine(files, "DE_"), true);
+        Assert.Equal("Löwe", lion.nameAnimal);
+        Assert.Equal("Mission", ManagerLanguage.managerLanguage.buttons[10]);
+        Assert.Equal("Spielen", StartScenes.startLabel.text);
     }
 }

@@ -95,7 +95,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Reads the file at its path at once.</summary>
+    /// <summary>Reads the file at its path at once and holds nothing to release.</summary>
     public class WWW
     {
         public WWW(string url)
@@ -105,6 +105,10 @@ namespace UnityEngine
 
         public bool isDone => true;
         public string text { get; }
+
+        public void Dispose()
+        {
+        }
     }
 
     /// <summary>A scene load: progress stops at 0.9 while allowSceneActivation is false.</summary>
