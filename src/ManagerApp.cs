@@ -105,7 +105,7 @@ public class ManagerApp : MonoBehaviour
         if (File.Exists(rutaArchivo)) {
             BinaryFormatter binaryFormatter = new BinaryFormatter();
             binaryFormatter.Binder = new DatosAGuardarBinder();
-            FileStream arch = File.Open(rutaArchivo, FileMode.Open);
+            using FileStream arch = File.Open(rutaArchivo, FileMode.Open);
 
             // A file holding a type outside the binder throws here, before any manager field is
             // changed.
@@ -137,8 +137,8 @@ public class ManagerApp : MonoBehaviour
             ManagerAnimal.managerAnimal.animalsFeatures = datos._animalsFeatures;
             //tutoriales vistos
             ManagerTutorials.managerTutorials.tutorialsFeatures = datos._tutorialsFeatures;
-            // The stream is closed only after all fields are copied; an exception above leaves it
-            // open.
+            // The stream is closed once all fields are copied; an exception above closes it as it
+            // leaves this block.
             arch.Close();
 
             //cargar animales
