@@ -188,10 +188,17 @@ public class PanelWin : MonoBehaviour {
 					coinAnim.GetComponent<Animator>().SetBool("Reward", rewardGemsCoins);
 
                     coinsLevel -= _coinsLevelAux;
+                    // Float rounding can leave a sliver of the fifth step, over or under zero: that
+                    // step takes it, so the counter ends at 0 and no sixth step pays.
+                    if (coinsLevel < _coinsLevelAux / 2f)
+                    {
+                        _coinsLevelAux += coinsLevel;
+                        coinsLevel = 0;
+                    }
 
                     textCoins.text = coinsLevel.ToString();
-                    // Each step moves the same slice into the player's total, so the whole amount
-                    // has been added when the loop ends.
+                    // Each step moves its slice into the player's total, so the whole amount has
+                    // been added when the loop ends.
                     ManagerPlayer.managerPlayer.coinsPlayer += _coinsLevelAux;
                 }
 				else

@@ -242,19 +242,21 @@ public class LevelTests
     }
 
     [Theory]
-    [InlineData(true, 4)]
-    [InlineData(false, 2)]
+    [InlineData(true, 22)]
+    [InlineData(false, 11)]
     public void CoinDoublingAdHoldsTheCountingAndDoublesTheCoinsOnlyWhenWatched(bool watched, int coins)
     {
         Boot.Fresh();
         Level.Play(1, 1);
+        // 11 and 22 coins split in fifths that float rounding leaves a sliver of.
+        LevelScene.coins[1].GetComponent<CoinsValue>().value = 1;
         Level.Coins(2);
         Level.Finish(1);
         EngineHost.Seconds(5);
         Assert.True(LevelScene.win.stars[2].transform.GetChild(1).gameObject.activeSelf);
         Assert.True(Level.AdButton.activeSelf);
         Assert.Equal(0, Level.Player.coinsPlayer);
-        Assert.Equal("20", LevelScene.win.textCoins.text);
+        Assert.Equal("11", LevelScene.win.textCoins.text);
         if (watched)
         {
             ManagerAds.managerAds.ShowAD();
@@ -264,7 +266,8 @@ public class LevelTests
             RewardsController.rewardsController.CancelAD();
         }
         Level.Until(() => LevelScene.win.endCountCoinsGems);
-        Assert.Equal(coins * LevelScene.CoinValue, Level.Player.coinsPlayer);
+        Assert.Equal(coins, Level.Player.coinsPlayer, 3);
+        Assert.Equal("0", LevelScene.win.textCoins.text);
         Assert.False(Level.AdButton.activeSelf);
         Assert.Empty(EngineHost.errors);
     }
