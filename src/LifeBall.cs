@@ -84,6 +84,12 @@ public class LifeBall : MonoBehaviour
     /// </summary>
     public void ChangeLife(float _valor)
     {
+        // A dead ball takes no more damage, so it leaves ballsInScene once.
+        if (death)
+        {
+            return;
+        }
+
         if (_valor <= 0)
         {
             ManagerAudio.managerAudio.StartAnimalSound(animalType, "daño" + Random.Range(1, 3));

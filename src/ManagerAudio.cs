@@ -342,7 +342,8 @@ public class ManagerAudio : MonoBehaviour
         else
         {
             // The mill source is kept rather than destroyed; it is released on the next scene
-            // load.
+            // load, or when another mill's source takes its place.
+            Destroy(millSource);
             millSource = audio;
             millChecking = true;
         }
@@ -481,7 +482,13 @@ public class ManagerAudio : MonoBehaviour
     public void DuckMusicVolume(float duckValue)
     {
         //set music volume
-        musicMixer.audioMixer.GetFloat("MusicVolume", out lastMusicValue);
+        float musicValue;
+        musicMixer.audioMixer.GetFloat("MusicVolume", out musicValue);
+        // Already ducked: the level stored by the first call stays for RevertVolume.
+        if (musicValue != duckValue)
+        {
+            lastMusicValue = musicValue;
+        }
 
         // At -24 dB or lower the music is already quiet enough and is left as it is.
         if (lastMusicValue > -24f)        

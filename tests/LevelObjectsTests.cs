@@ -95,7 +95,10 @@ public class LevelObjectsTests
         }
         Assert.Equal(new[] { "guepardo_3", "guepardo_4" }, heard.OrderBy(n => n));
 
+        // A second bomb's blast on the dead ball takes it off the count no second time.
+        GameObject second = UnityEngine.Object.Instantiate(LevelScene.bomb, LevelScene.bomb.transform.parent);
         Level.Touch(balls[0], LevelScene.bomb, "OnCollisionEnter");
+        Level.Touch(balls[0], second, "OnCollisionEnter");
         Level.Touch(balls[0], LevelScene.bomb, "OnTriggerStay");
         EngineHost.Seconds(2);
         Level.Touch(balls[0], LevelScene.bomb, "OnTriggerStay");
@@ -103,6 +106,7 @@ public class LevelObjectsTests
         EngineHost.Seconds(0.2f);
         Level.Touch(balls[0], LevelScene.bomb, "OnTriggerStay");
         Assert.True(life.death);
+        Level.Touch(balls[0], second, "OnTriggerStay");
         EngineHost.Seconds(1.1f);
         Assert.Equal(1, Level.Mission.ballsInScene);
         EngineHost.Seconds(1);
@@ -205,6 +209,15 @@ public class LevelObjectsTests
         LevelScene.buttons.PauseScene();
         EngineHost.Frames(2);
         Assert.True(Sounding("sfx_12"));
+
+        // A second mill's loop takes the place of the first, and leaving the level ends it.
+        RotateMolino second = UnityEngine.Object.Instantiate(LevelScene.mill, mill.parent).GetComponent<RotateMolino>();
+        EngineHost.Frame();
+        second.girar = true;
+        EngineHost.Frames(2);
+        LevelScene.buttons.ChargeMain();
+        EngineHost.Frames(2);
+        Assert.False(Sounding("sfx_12"));
     }
 
     [Fact]
