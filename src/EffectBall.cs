@@ -113,7 +113,7 @@ public class EffectBall : MonoBehaviour
         // Showing the ball sets fin, which stops Update from running the intro again.
         if(endParticles)
         {
-            Destroy(particlesInstantiate, 0);
+            Destroy(particlesInstantiate.gameObject, 0);
             EnabledAndDisabledObjects(true);            
         }
     }

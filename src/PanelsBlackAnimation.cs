@@ -10,6 +10,7 @@ public class PanelsBlackAnimation : MonoBehaviour {
 		private Animator anim;
 
 		private bool initAnimOpen;
+		private bool inAnimOpen;
 		private bool endAnimOpen;
 	#endregion
 
@@ -34,9 +35,13 @@ public class PanelsBlackAnimation : MonoBehaviour {
 
 		if(initAnimOpen)
 		{
-			// Opening counts as finished as soon as layer 0 is not in "Open"; the level's start
-			// panel is then shown and this cover hides itself.
-			if(!anim.GetCurrentAnimatorStateInfo(0).IsName("Open"))
+			// Opening counts as finished once layer 0 has been in "Open" and left it; the level's
+			// start panel is then shown and this cover hides itself.
+			if(anim.GetCurrentAnimatorStateInfo(0).IsName("Open"))
+			{
+				inAnimOpen = true;
+			}
+			else if(inAnimOpen)
 			{
 				endAnimOpen = true;
 			}

@@ -43,10 +43,12 @@ using UnityEngine; using UnityEngine.Audio; using UnityEngine.UI; using System.C
 
     void Update()
     {
-        // The lowest slider value mutes the group by setting -80 dB instead of -20 dB.
+        // The lowest slider value mutes the group by setting -80 dB instead of -20 dB; the reset
+        // check still runs, so a sample-sound loop stops there too.
         if (SFXsVolumeSlider.value == -20f)
         {
             SFXsMixer.audioMixer.SetFloat("SFXsVolume", -80);
+            StartCoroutine(resetChecking(SFXsVolumeSlider.value));
         }
         else
         {
