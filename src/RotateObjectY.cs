@@ -1,1 +1,13 @@
-using System.Collections; using System.Collections.Generic; using UnityEngine; public class RotateObjectY : MonoBehaviour { public int velocidadGiro = 15; void Update() { transform.Rotate(0, (velocidadGiro * Time.deltaTime), 0); } }
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class RotateObjectY : MonoBehaviour
+{
+    public int velocidadGiro = 15;
+
+    void Update()
+    {
+        transform.Rotate(0, (velocidadGiro * Time.deltaTime), 0);
+    }
+}
