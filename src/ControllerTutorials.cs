@@ -1,4 +1,10 @@
-using System.Collections; using System.Collections.Generic; using UnityEngine; public class ControllerTutorials : MonoBehaviour { /////VARIABLES/////
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class ControllerTutorials : MonoBehaviour
+{
+    /////VARIABLES/////
 
     public static ControllerTutorials controllerTutorials;
 

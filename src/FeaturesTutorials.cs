@@ -1,7 +1,12 @@
-using System.Collections; using System.Collections.Generic; using UnityEngine; using TMPro;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using TMPro;
 using System;
 
-public class FeaturesTutorials : MonoBehaviour { public int numTuto;
+public class FeaturesTutorials : MonoBehaviour
+{
+    public int numTuto;
 
     public Sprite buttonTuto;//######Ponemos la imagen del boton de la pelota
 

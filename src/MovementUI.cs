@@ -1,4 +1,10 @@
-using System.Collections; using System.Collections.Generic; using UnityEngine;public class MovementUI : MonoBehaviour { public int numPos;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class MovementUI : MonoBehaviour
+{
+    public int numPos;
 
     public bool selected, obtained;
 

@@ -1,4 +1,11 @@
-using System.Collections; using System.Collections.Generic; using UnityEngine.UI; using UnityEngine;public class PanelAnimalSelected : MonoBehaviour { public GameObject[] animalSelected;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine.UI;
+using UnityEngine;
+
+public class PanelAnimalSelected : MonoBehaviour
+{
+    public GameObject[] animalSelected;
 
     void Start()
     {

@@ -1,4 +1,12 @@
-using System.Collections; using System.Collections.Generic; using TMPro; using UnityEngine;using UnityEngine.UI;public class PanelBuy : MonoBehaviour { private GameObject panelBuy;
+using System.Collections;
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PanelBuy : MonoBehaviour
+{
+    private GameObject panelBuy;
 
     public int numPos;
 

@@ -1,4 +1,11 @@
-using System.Collections; using System.Collections.Generic; using TMPro; using UnityEngine;public class PanelCountPlayer : MonoBehaviour { private TextMeshProUGUI textGems, textCoins;
+using System.Collections;
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+
+public class PanelCountPlayer : MonoBehaviour
+{
+    private TextMeshProUGUI textGems, textCoins;
 
     private float coinsPlayer, gemsPlayer;
 

@@ -1,4 +1,13 @@
-using System.Collections; using System.Collections.Generic; using TMPro; using UnityEngine;public class PanelMission : MonoBehaviour { [Header("GENERAL")] public TextMeshProUGUI titleMission; public TextMeshProUGUI titleLevel;
+using System.Collections;
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+
+public class PanelMission : MonoBehaviour
+{
+    [Header("GENERAL")]
+    public TextMeshProUGUI titleMission;
+    public TextMeshProUGUI titleLevel;
     public GameObject[] starChallenges = new GameObject[3];
     public GameObject[] textChallenges = new GameObject[3];
     public GameObject[] imgChallenges = new GameObject[3];

@@ -1,6 +1,9 @@
-using TMPro; using UnityEngine;
+using TMPro;
+using UnityEngine;
 
-public class PanelOptionsButtons : MonoBehaviour { /////VARIABLES
+public class PanelOptionsButtons : MonoBehaviour
+{
+    /////VARIABLES
 
     ////PANELES OPCIONES; existe una variable por cada desplegable de las opciones dentro de la rueda
     public GameObject panelOption;

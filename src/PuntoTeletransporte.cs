@@ -1,6 +1,10 @@
-using System.Collections; using System.Collections.Generic; using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
 
-public class PuntoTeletransporte : MonoBehaviour { public Transform destino;
+public class PuntoTeletransporte : MonoBehaviour
+{
+    public Transform destino;
 
     private void OnTriggerEnter(Collider other)
     {

@@ -1,6 +1,11 @@
-using System.Collections; using System.Collections.Generic; using TMPro; using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
 
-public class RewardsController : MonoBehaviour { /////VARIABLES/////
+public class RewardsController : MonoBehaviour
+{
+    /////VARIABLES/////
 
     ////VARIABLES DE CONTROL
     public static RewardsController rewardsController;//##### Variable para poder llamar a las funciones que estan activas siempre en el controlador de rewards controller

@@ -1,4 +1,12 @@
-using System.Collections; using System.Collections.Generic; using UnityEngine; public class RotateMolino : MonoBehaviour { [HideInInspector] public bool girar; public bool playingSound; int velocidadGiro = 30;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class RotateMolino : MonoBehaviour
+{
+    [HideInInspector] public bool girar;
+    public bool playingSound;
+    int velocidadGiro = 30;
 
     void Start()
     {

@@ -1,4 +1,10 @@
-using System.Collections; using System.Collections.Generic; using UnityEngine; public class Scroll : MonoBehaviour { public float velocidad;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Scroll : MonoBehaviour
+{
+    public float velocidad;
 
     void Update()
     {

@@ -1,4 +1,11 @@
-using System.Collections; using System.Collections.Generic; using UnityEngine; using UnityEngine.UI;public class SelectorAnimal : MonoBehaviour { public int numPos;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SelectorAnimal : MonoBehaviour
+{
+    public int numPos;
 
     private GameObject selectedAnimal;
 

@@ -1,4 +1,11 @@
-using UnityEngine; using UnityEngine.Audio; using UnityEngine.UI; using System.Collections; public class SoundSlider : MonoBehaviour { public AudioMixerGroup SFXsMixer;
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.UI;
+using System.Collections;
+
+public class SoundSlider : MonoBehaviour
+{
+    public AudioMixerGroup SFXsMixer;
     public AudioMixerGroup MusicMixer;
     public Slider SFXsVolumeSlider;
     public Slider MusicVolumeSlider;
