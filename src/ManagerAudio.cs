@@ -26,7 +26,7 @@ public class ManagerAudio : MonoBehaviour
     //Music
     public AudioMixerGroup musicMixer;
     public AudioClip[] musicMenuClip;
-    // Index of each clip in musicMenuClip; 0 is the menu music that Awake and MusicReset play.
+    // Index of each clip in musicMenuClip; MainSoundtrackMenu is the menu music.
     public enum ClipsMusicMenu { MainSoundtrackMenu, IntroInstrumentMusic, StrangeBell, MainGrassland, EleganceMisterious, EndGame, Suspense, InstrumentalMystery, InstrumentalIndustrial, InstrumentalIndu_Quiet };
 
     //InterfaceSounds
@@ -59,7 +59,7 @@ public class ManagerAudio : MonoBehaviour
             managerAudio = this;
 
             audioMusic = gameObject.AddComponent<AudioSource>();
-            audioMusic.clip = musicMenuClip[0];
+            audioMusic.clip = musicMenuClip[(int)ClipsMusicMenu.MainSoundtrackMenu];
             audioMusic.outputAudioMixerGroup = musicMixer;
             audioMusic.loop = true;
             audioMusic.Play();
@@ -124,9 +124,9 @@ public class ManagerAudio : MonoBehaviour
 
     public void MusicReset()
     {
-        if (audioMusic.clip != musicMenuClip[0])
+        if (audioMusic.clip != musicMenuClip[(int)ClipsMusicMenu.MainSoundtrackMenu])
         {
-            audioMusic.clip = musicMenuClip[0];
+            audioMusic.clip = musicMenuClip[(int)ClipsMusicMenu.MainSoundtrackMenu];
             audioMusic.Play();
         }
     }

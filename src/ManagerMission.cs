@@ -169,8 +169,7 @@ public class ManagerMission : MonoBehaviour
         min = (int)(bagTime / 60);
         sec = (int)(bagTime % 60);
 
-        var txtChronometer = string.Format("{00:d2}:{01:d2}", (int)min, (int)sec);
-        textClock.text = txtChronometer.ToString();
+        textClock.text = string.Format("{00:d2}:{01:d2}", (int)min, (int)sec);
     }
 
     //Mini reloj que va bajando
@@ -187,8 +186,7 @@ public class ManagerMission : MonoBehaviour
         min = (int)(bagTime / 60);
         sec = (int)(bagTime % 60);
 
-        var txtCountDown = string.Format("{00:d2}:{01:d2}", (int)min, (int)sec);
-        textClock.text = txtCountDown.ToString();
+        textClock.text = string.Format("{00:d2}:{01:d2}", (int)min, (int)sec);
 
         // Color components run from 0 to 1, so 255 is clamped and the result is plain red.
         textClock.color = new Color(255, 0, 0);

@@ -8,10 +8,8 @@ public class Scroll : MonoBehaviour
 
     void Update()
     {
-        {
-            // Time.time makes the offset grow without limit, so the texture scrolls along x at
-            // velocidad units per second.
-            gameObject.GetComponent<Renderer>().material.mainTextureOffset = new Vector2(Time.time * velocidad, 0);
-        }
+        // Time.time makes the offset grow without limit, so the texture scrolls along x at
+        // velocidad units per second.
+        gameObject.GetComponent<Renderer>().material.mainTextureOffset = new Vector2(Time.time * velocidad, 0);
     }
 }
